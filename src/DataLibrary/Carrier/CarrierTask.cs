@@ -8,10 +8,9 @@ namespace Pms.DataLibrary.Carrier
     public class CarrierTask
     {
         /// <summary>
-        /// The parameterless constructor leaves the wrapped step null, so every property below
-        /// throws until a step is supplied through the other constructor.
+        /// The parameterless constructor wraps a new StepInfo.
         /// </summary>
-        public CarrierTask() { }
+        public CarrierTask() : this(new StepInfo()) { }
         public string ID
         {
             get
