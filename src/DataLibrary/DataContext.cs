@@ -126,7 +126,7 @@ namespace Pms.DataLibrary
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="entity">将要插入的数据</param>
-        /// <returns>返回插入的数据</returns>
+        /// <returns>返回插入的数据，出错则返回null</returns>
         public static T Insert<T>(T entity) where T : class, new()
         {
             if (IsDataDbConnect)
@@ -141,7 +141,7 @@ namespace Pms.DataLibrary
                     Log.Error(LogModule.Data, ex.ToString());
                 }
             }
-            return entity;
+            return default(T);
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace Pms.DataLibrary
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="entity">要更新的数据</param>
-        /// <returns>更新完成后的数据</returns>
+        /// <returns>更新完成后的数据，出错则返回null</returns>
         public static T Update<T>(T entity) where T : class, new()
         {
             if (IsDataDbConnect)
@@ -231,7 +231,7 @@ namespace Pms.DataLibrary
                     Log.Error(LogModule.Data, ex.ToString());
                 }
             }
-            return entity;
+            return default(T);
         }
 
         /// <summary>
@@ -495,7 +495,7 @@ namespace Pms.DataLibrary
                     var list = Db.Queryable<T>()
                          .Where(exp)
                          .OrderBy(orderExp)
-                         .ToPageList(startIndex, count, ref total);
+                         .ToPageList((startIndex - 1) / count + 1, count, ref total);
                     return list;
                 }
                 catch (Exception ex)

@@ -36,7 +36,8 @@ namespace Pms.DataLibrary
                 if (_DBSetting == null)
                 {
                     InitDBSetting();
-                    SaveDBSetting();
+                    if (!File.Exists(_FilePath))
+                        SaveDBSetting();
                 }
                 return _DBSetting;
             }

@@ -70,12 +70,12 @@ namespace SqlSugar
         }
 
         /// <summary>
-        /// startIndex is the 1-based position of the first row; total gets the number of all matching rows.
+        /// The rows of the 1-based page pageIndex, of pageSize rows each; total gets the number of all matching rows.
         /// </summary>
-        public List<T> ToPageList(int startIndex, int count, ref int total)
+        public List<T> ToPageList(int pageIndex, int pageSize, ref int total)
         {
             total = Count();
-            return Run(q => q.Skip(startIndex - 1).Take(count).ToList());
+            return Run(q => q.Skip((pageIndex - 1) * pageSize).Take(pageSize).ToList());
         }
 
         private R Run<R>(Func<IQueryable<T>, R> work)

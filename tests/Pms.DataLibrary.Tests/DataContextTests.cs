@@ -106,9 +106,13 @@ namespace Pms.DataLibrary.Tests
             try
             {
                 Assert.False(DataContext.IsInsert(new OperateInfo { ID = "rule" }));
+                Assert.Null(DataContext.Insert(new OperateInfo { ID = "rule" }));
+                DataContext.SetDataBase("pmsv4_missing");
+                Assert.Null(DataContext.Update(new TaskBookInfo { Taskgroup = "A" }));
             }
             finally
             {
+                DataContext.SetDataBase("pmsv4");
                 System.Console.SetError(stderr);
             }
             Assert.Contains("[Data]", error.ToString());

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Xml.Serialization;
 using Xunit;
 
@@ -7,7 +8,7 @@ namespace Pms.DataLibrary.Tests
     public class DataSettingTests
     {
         [Fact]
-        public void WritesDefaultsWhereMissingAndReadsTheFile()
+        public void WritesDefaultsOnlyWhereMissingAndReadsTheFile()
         {
             var config = Path.Combine(Path.GetDirectoryName(typeof(DataSetting).Assembly.Location), "PMS", "Config", "DBSetting.xml");
             if (File.Exists(config))
@@ -19,6 +20,11 @@ namespace Pms.DataLibrary.Tests
                 new XmlSerializer(typeof(DBSettingData)).Serialize(writer, new DBSettingData { DataSource = "localhost", Port = "3307", DataSaveMode = EDataSaveMode.Mariadb });
             DataSetting.InitDBSetting();
             Assert.Equal(("localhost", "3307", EDataSaveMode.Mariadb), (DataSetting.SettingData.DataSource, DataSetting.SettingData.Port, DataSetting.SettingData.DataSaveMode));
+
+            File.WriteAllText(config, "<DBSettingData><DataSource>db1</DataSource>");
+            typeof(DataSetting).GetField("_DBSetting", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Assert.Equal("127.0.0.1", DataSetting.SettingData.DataSource);
+            Assert.Equal("<DBSettingData><DataSource>db1</DataSource>", File.ReadAllText(config));
         }
     }
 }
