@@ -441,8 +441,8 @@ namespace Pms.DataLibrary.Carrier
         /// </summary>
         public bool SetSystemStateStart()
         {
-            // The zero check accepts a step whose system state was never set, which reads as None.
-            if (SystemStepState == 0 ||
+            // None accepts a step whose system state was never set.
+            if (SystemStepState == ESystemStepState.None ||
                 SystemStepState == ESystemStepState.Step_UnSend)
             {
                 SystemStepState = ESystemStepState.Step_Executing;
