@@ -492,11 +492,10 @@ namespace Pms.DataLibrary
             {
                 try
                 {
-                    var list = Db.Queryable<T>()
+                    return Db.Queryable<T>()
                          .Where(exp)
                          .OrderBy(orderExp)
                          .ToPageList((startIndex - 1) / count + 1, count, ref total);
-                    return list;
                 }
                 catch (Exception ex)
                 {
@@ -577,7 +576,7 @@ namespace Pms.DataLibrary
         {
             try
             {
-                var list = Db.SqlQueryable<object>(" select NOW() ").ToList();
+                Db.SqlQueryable<object>(" select NOW() ").ToList();
                 return true;
             }
             catch (Exception)

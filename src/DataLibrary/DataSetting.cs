@@ -62,7 +62,7 @@ namespace Pms.DataLibrary
                     _DBSetting = xs.Deserialize(reader) as DBSettingData;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
